@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class InGameBlocks : MonoBehaviour {
+
+	/// <summary>
+	/// Unity creates MonoBehaviours through AddComponent or scene loading, not through this
+	/// constructor.
+	/// </summary>
+	public InGameBlocks() {}
+
+	private void OnColliderEnter2D()
+	{
+		Debug.Log("COL");
+		return;
+	}
+
+} 

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Holds no logic; only the component type exists.
+/// </summary>
+public class InGameGPGS : MonoBehaviour {
+}

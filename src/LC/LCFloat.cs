@@ -1,0 +1,162 @@
+using System;
+using UnityEngine;
+
+namespace LC
+{
+/// <summary>
+/// Holds a float as key-masked bits. A default instance has a zero key and reads as 0.
+/// </summary>
+public struct LCFloat
+{
+	private LCUnion securityKey;
+	private LCUnion securityValue;
+	
+	public LCFloat(float normalValue)
+	{
+		securityKey = new LCUnion();
+		securityValue = new LCUnion();
+		
+		// securityKey Genera 가 정상적으로 되지 않았을 경우 계속 securityKey 생성을 시도함.
+		while (securityKey.unionFloat == (float)0) {
+			securityKey.unionFloat = UnityEngine.Random.value;
+			securityKey.unionFloat2 = UnityEngine.Random.value;
+		}
+
+		securityValue.unionFloat = Encrypt(normalValue, securityKey);
+	}
+	
+	private void GeneraSecurityKey()
+	{
+		// securityKey Genera 가 정상적으로 되지 않았을 경우 계속 securityKey 생성을 시도함.
+		while (securityKey.unionFloat == (float)0) {
+			securityKey.unionFloat = UnityEngine.Random.value;
+			securityKey.unionFloat2 = UnityEngine.Random.value;
+		}
+	}
+	
+	private bool IsGeneraSecurityKey()
+	{
+		if (securityKey.unionFloat == (float)0) {
+			return false;
+		} else {
+			return true;
+		}
+	}
+	
+	private static float Encrypt(float normalValue, LCUnion securityKey)
+	{
+		LCUnion unionValue = new LCUnion();
+		
+		unionValue.unionFloat = normalValue;
+
+		// Decrypt reverses each masking step in mirrored form, so Decrypt(Encrypt(v, k), k)
+		// returns v.
+		unionValue.unionUInt = ~(unionValue.unionUInt ^ securityKey.unionUInt);
+		unionValue.unionUInt2 = ~ unionValue.unionUInt2 ^ securityKey.unionUInt2;
+		
+		return unionValue.unionFloat;
+	}
+	
+	
+	private static float Decrypt(float encryptValue, LCUnion securityKey)
+	{
+		LCUnion unionValue = new LCUnion();
+		
+		unionValue.unionFloat = encryptValue;
+
+		unionValue.unionUInt = ~ unionValue.unionUInt ^ securityKey.unionUInt;
+		unionValue.unionUInt2 = ~(unionValue.unionUInt2 ^ securityKey.unionUInt2);
+		
+		return unionValue.unionFloat;
+	}
+	
+	////////////////////////////////////////////////////////////////////////////////
+	/// Object Override Function
+	///
+	
+	public override string ToString()
+	{
+		return ((float)this).ToString();
+	}
+	
+	/// <summary>
+	/// Compares the masked bits, not the value. Use == to compare decoded values.
+	/// </summary>
+	public override bool Equals(object obj)
+	{
+		return base.Equals(obj);
+	}
+	
+	public override int GetHashCode()
+	{
+		return base.GetHashCode();
+	}
+	
+	////////////////////////////////////////////////////////////////////////////////
+	/// Operator
+	///
+	
+	public static implicit operator float(LCFloat lcValue)
+	{
+		// The key is created on a copy and lost, so a default instance always reads 0.
+		if (lcValue.IsGeneraSecurityKey() == false) {
+			lcValue.GeneraSecurityKey();
+			return 0;
+		}
+		
+		// key와 value로 부터 생성해냄.
+		return Decrypt(lcValue.securityValue.unionFloat, lcValue.securityKey);
+	}
+	
+	public static implicit operator LCFloat(float normalValue)
+	{
+		return new LCFloat(normalValue);
+	}
+	
+	
+	public static LCFloat operator +(LCFloat lcValueA, LCFloat lcValueB)
+	{
+		
+		// Operands are truncated to int first: 1.5f + 1.5f gives 2f.
+		return new LCFloat((int)lcValueA + (int)lcValueB);
+	}
+	
+	public static LCFloat operator -(LCFloat lcValueA, LCFloat lcValueB)
+	{
+		return new LCFloat((int)lcValueA - (int)lcValueB);
+	}
+	
+	public static LCFloat operator *(LCFloat lcValueA, LCFloat lcValueB)
+	{
+		return new LCFloat((int)lcValueA * (int)lcValueB);
+	}
+	
+	public static LCFloat operator /(LCFloat lcValueA, LCFloat lcValueB)
+	{
+		// Integer division: a divisor between -1 and 1 truncates to 0 and throws
+		// DivideByZeroException.
+		return new LCFloat((int)lcValueA / (int)lcValueB);
+	}
+	
+	public static LCFloat operator ++(LCFloat lcValueA)
+	{
+		return new LCFloat((int)lcValueA + 1);
+	}
+	
+	public static LCFloat operator --(LCFloat lcValueA)
+	{
+		return new LCFloat((int)lcValueA - 1);
+	}
+	
+	public static bool operator ==(LCFloat lcValueA, LCFloat lcValueB)
+	{
+		// Compares truncated ints, so 3.1f == 3.9f is true.
+		return (int)lcValueA == (int)lcValueB;
+	}
+	
+	public static bool operator !=(LCFloat lcValueA, LCFloat lcValueB)
+	{
+		return !((int)lcValueA == (int)lcValueB);
+	}
+}
+}
