@@ -87,7 +87,7 @@ public class AndroidBackKey : MonoBehaviour {
             {
                 GameObject.Find("IRIS").GetComponent<MenuCropIRIS>().gameEnd = true;
             }
-            else if (gameState.eGameState == InGameState.GameState.E_GAME_ENTER)
+            else if (gameState.eGameState == InGameState.GameState.E_GAME_MENU)
             {
                 // On the entry screen, back toggles the quit box and freezes time while the box is
                 // shown. TimeScaleState records which of the two is current.

@@ -27,7 +27,7 @@ public class CatAniState : MonoBehaviour
     {
         switch (ingameState.eGameState)
         {
-            case InGameState.GameState.E_GAME_ENTER:
+            case InGameState.GameState.E_GAME_MENU:
             {
                 thisAni.Play("CatIdle");
                 thisAni.speed = 1.0f;

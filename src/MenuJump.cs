@@ -17,7 +17,7 @@ public class MenuJump : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {	
-		if(GameObject.Find("GameState").GetComponent<InGameState>().eGameState == InGameState.GameState.E_GAME_STANDBY 
+		if(GameObject.Find("GameState").GetComponent<InGameState>().eGameState == InGameState.GameState.E_GAME_MENU 
 		   && !MenuBar.Instance.isOption)
 		{
 			// The offset is scaled by Time.deltaTime, so the bob height follows frame time, while

@@ -18,7 +18,7 @@ public class MenuTapped : MonoBehaviour {
 	void Update () {
 		// When the menu reports a start in standby, the state becomes intro. In normal play, every
 		// such object except GameInfoObj hides itself.
-		if(MenuBar.Instance.GameStarted && gameState.eGameState == InGameState.GameState.E_GAME_STANDBY)
+		if(MenuBar.Instance.GameStarted && gameState.eGameState == InGameState.GameState.E_GAME_MENU)
 		{
 			gameState.eGameState = InGameState.GameState.E_GAME_INTRO;
 		}
@@ -28,7 +28,7 @@ public class MenuTapped : MonoBehaviour {
 			gameObject.SetActive(false);
 		}
 
-		if(gameState.eGameState == InGameState.GameState.E_GAME_STANDBY || gameState.eGameState == InGameState.GameState.E_GAME_INTRO)
+		if(gameState.eGameState == InGameState.GameState.E_GAME_MENU || gameState.eGameState == InGameState.GameState.E_GAME_INTRO)
 		{
 			currentMove = Mathf.SmoothStep(currentMove, toMove, 0.2f);
 		}
