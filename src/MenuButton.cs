@@ -98,7 +98,7 @@ public class MenuButton : MonoBehaviour {
 				
 				SoundManager.Shared.PlaySFXSound (SoundManager.eSFX.E_SFX_CLOSETAP);
 			} 
-			else if (this.name == "Start" &&(int) gameState.GetComponent<InGameState> ().eGameState == (int)InGameState.GameState.E_GAME_FISH && UserManager.Shared.isOption == false) 
+			else if (this.name == "Start" &&(int) gameState.GetComponent<InGameState> ().eGameState == (int)InGameState.GameState.E_GAME_MENU && UserManager.Shared.isOption == false) 
 			{					
 				SoundManager.Shared.PlaySFXSound (SoundManager.eSFX.E_SFX_START);
 			} else if (this.name == "ReStart") {
@@ -112,8 +112,8 @@ public class MenuButton : MonoBehaviour {
 			
 			if (this.name == "Start") 
 			{	
-				if ((int)gameState.GetComponent<InGameState> ().eGameState == (int)InGameState.GameState.E_GAME_FISH && MenuBar.Instance.isOption == false) {					
-					// Leaving E_GAME_FISH, plus the collider disabled below, keeps a second tap
+				if ((int)gameState.GetComponent<InGameState> ().eGameState == (int)InGameState.GameState.E_GAME_MENU && MenuBar.Instance.isOption == false) {					
+					// Leaving E_GAME_MENU, plus the collider disabled below, keeps a second tap
 					// from starting play again.
 					gameState.GetComponent<InGameState>().eGameState = InGameState.GameState.E_GAME_INTRO;
 					
