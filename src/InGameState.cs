@@ -217,7 +217,7 @@ public class InGameState : MonoBehaviour {
                     StartCoroutine(GameObject.Find("EveryShareButton").GetComponent<MenuEveryShareButton>().evUpdate());
                     
                     Continue.SetActive(false);
-                    this.scrollManager.GetComponent<scrollManager>().scrollSpeed = 0;
+                    this.scrollManager.scrollSpeed = 0;
                     OverBoxState = true;
                 }
             }
