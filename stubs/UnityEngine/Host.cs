@@ -88,7 +88,11 @@ namespace UnityEngine
         public static void Reset()
         {
             foreach (GameObject go in objects.ToArray())
+            {
                 go.destroyed = true;
+                foreach (Component component in go.components)
+                    component.destroyed = true;
+            }
             objects.Clear();
             routines.Clear();
             handles.Clear();
