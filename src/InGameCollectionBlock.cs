@@ -152,6 +152,7 @@ public class InGameCollectionBlock : MonoBehaviour
 
             else
             {
+                Index++;
                 return GetNoCreatedBlock();
             }
         }
