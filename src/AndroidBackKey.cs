@@ -55,6 +55,7 @@ public class AndroidBackKey : MonoBehaviour {
             else if (MenuBar.Instance.isOption)
             {
                 MenuBar.Instance.isOption = false;
+                UserManager.Shared.isOption = false;
                 GameObject.Find("Buttons").GetComponent<MenuTapped>().toMove = 0.0f - 310.7f;
                 GameObject.Find("Logo").GetComponent<MenuTapped>().toMove = 0.0f - 3.9f;
                 GameObject.Find("Start").GetComponent<MenuTapped>().toMove = 0.0f - 65.8f;
