@@ -186,9 +186,6 @@ public static class Scenes
 
         // Services
         Add<MenuBar>(Make("MenuBar"));
-        UserManager user = Add<UserManager>(Make("UserManager"));
-        user.ContinuedValue = new[] { 100, 200, 400 };
-        user.RECShow = Make("RECShow");
         Sounds(musicOff, soundOff);
         GPGSMgr gpgsMgr = Add<GPGSMgr>(Make("GPGSMgr"));
         gpgsMgr.IDAndroid = new string[24];
@@ -305,6 +302,12 @@ public static class Scenes
         blocks.Beer = Pool("BeerObject", 3, i => Item(i, "Beer"));
         blocks.Tutorial = Pool("TutorialObject", 10, i => Tutorial(i));
         scroll.blockManager = blocks;
+
+        // UserManager copies the scores from the play field every frame; it updates after the
+        // fish, so the best score InGameState compares with on the game over is the saved one.
+        UserManager user = Add<UserManager>(Make("UserManager"));
+        user.ContinuedValue = new[] { 100, 200, 400 };
+        user.RECShow = Make("RECShow");
 
         // GameState and the panels it drives
         GameObject stateObject = Make("GameState");
