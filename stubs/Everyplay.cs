@@ -19,6 +19,16 @@ public static class Everyplay
     private static int lastVideoId;
     private static readonly Dictionary<string, object> metadata = new Dictionary<string, object>();
 
+    internal static void Relaunch()
+    {
+        recording = false;
+        faceCamPermission = false;
+        faceCamSession = false;
+        metadata.Clear();
+        UploadDidComplete = null;
+        FaceCamRecordingPermission = null;
+    }
+
     public static bool IsRecording()
     {
         return recording;

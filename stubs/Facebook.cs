@@ -27,6 +27,11 @@ public static class FB
 {
     public static bool IsLoggedIn { get; private set; }
 
+    internal static void Relaunch()
+    {
+        IsLoggedIn = false;
+    }
+
     public static void Init(InitDelegate onInitComplete, HideUnityDelegate onHideUnity, string authResponse)
     {
         Debug.Log("FB.Init");

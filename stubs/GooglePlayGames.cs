@@ -9,7 +9,7 @@ namespace GooglePlayGames
 {
     public class PlayGamesPlatform : LocalPlatform
     {
-        private static readonly PlayGamesPlatform instance = new PlayGamesPlatform();
+        private static PlayGamesPlatform instance = new PlayGamesPlatform();
 
         private PlayGamesPlatform() : base("PlayGamesPlatform")
         {
@@ -24,6 +24,12 @@ namespace GooglePlayGames
         }
 
         public static bool DebugLogEnabled { get; set; }
+
+        // A new launch: no one signed in yet.
+        internal static void Relaunch()
+        {
+            instance = new PlayGamesPlatform();
+        }
 
         // Makes this platform the one Social's calls go to.
         public static void Activate()

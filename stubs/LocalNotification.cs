@@ -8,6 +8,11 @@ public static class LocalNotification
     // Ids sent and not yet cancelled.
     public static readonly HashSet<int> Pending = new HashSet<int>();
 
+    internal static void Relaunch()
+    {
+        Pending.Clear();
+    }
+
     public static void SendNotification(int id, long delaySeconds, string title, string message, Color32 bgColor,
         string bigIcon, bool sound, bool vibrate, bool lights, string smallIcon)
     {

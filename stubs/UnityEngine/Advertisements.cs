@@ -37,6 +37,14 @@ namespace UnityEngine.Advertisements
         // The result each show ends with; tests set Skipped or Failed to try those paths.
         public static ShowResult EndResult { get; set; } = ShowResult.Finished;
 
+        internal static void Relaunch()
+        {
+            isInitialized = false;
+            isShowing = false;
+            debugLevel = DebugLevel.NONE;
+            EndResult = ShowResult.Finished;
+        }
+
         public static void Initialize(string gameId, bool testMode)
         {
             isInitialized = true;

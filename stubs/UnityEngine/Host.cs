@@ -83,7 +83,8 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Ends every object and coroutine and starts the clock again, as a fresh launch.
+        /// Ends every object and coroutine and starts the clock again, as a fresh launch; the
+        /// SDK stand-ins start again too.
         /// </summary>
         public static void Reset()
         {
@@ -106,6 +107,11 @@ namespace UnityEngine
             Time.Reset();
             Input.Clear();
             PlayerPrefs.Reload();
+            Social.Relaunch();
+            Advertisements.Advertisement.Relaunch();
+            FB.Relaunch();
+            Everyplay.Relaunch();
+            LocalNotification.Relaunch();
         }
 
         public static void Run(float seconds)
@@ -400,6 +406,11 @@ namespace UnityEngine
 
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string name)
         {
+            if (owner.destroyed || !owner.gameObject.activeInHierarchy)
+            {
+                Debug.LogError("Coroutine couldn't be started because the game object '" + owner.name + "' is inactive!");
+                return null;
+            }
             Routine r = new Routine { owner = owner, name = name };
             r.stack.Push(routine);
             Coroutine handle = new Coroutine();

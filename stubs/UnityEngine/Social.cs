@@ -22,6 +22,12 @@ namespace UnityEngine
             }
         }
 
+        internal static void Relaunch()
+        {
+            active = new LocalPlatform();
+            GooglePlayGames.PlayGamesPlatform.Relaunch();
+        }
+
         public static ILocalUser localUser
         {
             get
