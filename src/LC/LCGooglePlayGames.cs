@@ -42,8 +42,8 @@ public class LCGooglePlayGames
 			}
 			
 			LCGooglePlayGamesObject lcGooglePlayGames = LCGooglePlayGamesObject.instance;
-			Initialization ();
 			onInitCallback = callback;
+			Initialization ();
 
 			if (!isLoggedIn()) {
 				SignIn();
