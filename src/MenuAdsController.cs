@@ -21,7 +21,7 @@ public class MenuAdsController : MonoBehaviour {
 	/// Sets the look for the current timer state at once, so the first frame is correct before the
 	/// 0.1 s poll runs.
 	/// </summary>
-	void Start()
+	void OnEnable()
 	{
 		if(MenuAdsTimer.Shared.AdsEnable == false)
 		{
