@@ -145,7 +145,7 @@ public static class Scenes
         Add<Animator>(option).AddClip("InBoxOpen", 0.3f, false);
         Button("MusicButton", option);
         Button("SoundButton", option);
-        Button("OptionBackButton", option);
+        Button("OptionBackButton", option).GetComponent<MenuButton>().Option = option;
         GameObject musicOff = Make("MusicOff", option);
         GameObject soundOff = Make("SoundOff", option);
 
@@ -484,6 +484,7 @@ public static class Scenes
         GameObject option = Make("Option");
         Add<Animator>(option);
         Sounds(Make("MusicOff", option), Make("SoundOff", option));
+        Add<TwitterManager>(Make("TwitterManager"));
         Add<MenuScoreLabel>(Label("BestLabel", null, "BEST").gameObject).targetColors = new[] { Color.white, new Color(1f, 0.8f, 0.2f) };
         MenuResult result = Add<MenuResult>(Make("Results"));
         result.ShowObj = new GameObject[4];
