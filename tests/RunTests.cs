@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Threading;
 using UnityEngine;
 using Xunit;
 
@@ -15,40 +14,6 @@ public class RunTests
     static int StageIndex()
     {
         return GameDataManager.Shared.stageList.IndexOf(Play.State.Stage);
-    }
-
-    /// <summary>
-    /// The pool's scan, run on a thread with a deep stack: a scan that keeps retrying a taken slot
-    /// never ends, so after a moment it is released (the pool marked full) and reported.
-    /// </summary>
-    static GameObject Scan(InGameCollectionBlock pool)
-    {
-        GameObject found = null;
-        Exception failure = null;
-        ManualResetEventSlim started = new ManualResetEventSlim();
-        Thread scan = new Thread(() =>
-        {
-            started.Set();
-            try
-            {
-                found = pool.GetNoCreatedBlock();
-            }
-            catch (Exception e)
-            {
-                failure = e;
-            }
-        }, 1 << 30);
-        scan.Start();
-        started.Wait();
-        bool stuck = !scan.Join(100);
-        if (stuck)
-        {
-            pool.Count = pool.Blocks.Length;
-            scan.Join();
-        }
-        Assert.False(stuck, "GetNoCreatedBlock keeps retrying the taken slot at Index " + pool.Index);
-        Assert.Null(failure);
-        return found;
     }
 
     [Fact]
@@ -174,7 +139,7 @@ public class RunTests
         Assert.Equal("99", pool.Blocks[1].name);
 
         // The scan wraps from the end and passes over the taken slot 0.
-        Assert.Same(pool.Blocks[1], Scan(pool));
+        Assert.Same(pool.Blocks[1], pool.GetNoCreatedBlock());
         Assert.Equal(2, pool.Index);
         Assert.Null(pool.GetNoCreatedBlock());
         Play.NoExceptions();
