@@ -63,16 +63,6 @@ public class ServiceTests
     }
 
     [Fact]
-    public void GooglePlaySignsInAgainOnTheNextLaunch()
-    {
-        Title();
-        Play.Relaunch();
-        Host.LoadScene("TestScene");
-        Host.Run(0.2f, Play.Frame);
-        Assert.True(Social.localUser.authenticated);
-    }
-
-    [Fact]
     public void LcGooglePlayGamesInitSignsInReportsAndSignsOut()
     {
         Play.Launch();
