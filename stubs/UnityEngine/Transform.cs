@@ -94,11 +94,6 @@ namespace UnityEngine
         {
             localRotation = localRotation * Quaternion.AngleAxis(angle, axis);
         }
-
-        public void Rotate(Vector3 eulers)
-        {
-            localRotation = localRotation * Quaternion.Euler(eulers);
-        }
     }
 
     public class RectTransform : Transform
