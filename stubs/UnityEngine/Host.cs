@@ -114,11 +114,6 @@ namespace UnityEngine
             LocalNotification.Relaunch();
         }
 
-        public static void Run(float seconds)
-        {
-            Run(seconds, 1f / 60f);
-        }
-
         public static void Run(float seconds, float frameTime)
         {
             for (float t = 0f; t < seconds - frameTime * 0.5f; t += frameTime)
