@@ -56,7 +56,7 @@ public class MenuAdsController : MonoBehaviour {
 
 	private IEnumerator UpdateAdsCon() 
 	{
-		// UpdateState is never cleared here, so this poll runs for the object's whole lifetime.
+		// UpdateState is never cleared here, so this poll runs while the button is shown.
 		while(UpdateState == true)
 		{
 			yield return new WaitForSeconds(0.1f);
