@@ -1,22 +1,17 @@
-using System;
-using System.IO;
 using UnityEngine;
 using UnityEngine.Advertisements;
 using Xunit;
 
 public class ContinueTests
 {
-    const float CatY = -1.21f;
-
     /// <summary>
     /// Normal play with the scroll stopped and a score of 2000; the coins in hand; a branch hits
     /// the cat, and the continue panel opens.
     /// </summary>
     static InGameState Offer(int coins)
     {
-        InGameState state = Play.Normal();
-        state.NormalSpeed = 0f;
-        state.scrollManager.scrollSpeed = 0f;
+        Play.Normal();
+        InGameState state = Play.Still();
         Play.Get<InGameScore>("ScoreManager").GameScore = 2000;
         UserManager.Shared.CoinCount = coins;
         Hit(state);
@@ -28,24 +23,12 @@ public class ContinueTests
     /// </summary>
     static void Hit(InGameState state)
     {
-        InGameCollectionBlock pool = Play.Get<InGameCollectionBlock>("LBlockObjects");
-        GameObject block = pool.Blocks[pool.Blocks.Length - 1];
-        block.SetActive(false);
-        Host.Frame(Play.Frame);
-        block.transform.position = new Vector3(-0.97f, CatY, 0f);
-        block.SetActive(true);
-        Host.Frame(Play.Frame);
+        Play.Hit();
         if (state.eGameState == InGameState.GameState.E_GAME_STOP)
         {
             Assert.True(Play.Until(() => state.Continue.activeSelf, 1.5f));
             Host.Frame(Play.Frame);
         }
-    }
-
-    static string Saved()
-    {
-        string data = Environment.GetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH");
-        return File.ReadAllText(Path.Combine(Path.GetDirectoryName(data), "PDSaveData.pdd"));
     }
 
     [Fact]
@@ -57,7 +40,7 @@ public class ContinueTests
         Assert.Equal(InGameState.GameState.E_GAME_NORMAL, state.eGameState);
         Assert.False(state.Continue.activeSelf);
         Assert.Equal(150, UserManager.Shared.CoinCount);
-        Assert.Contains("1\tCoin\t150", Saved());
+        Assert.Contains("1\tCoin\t150", Play.Saved());
         Assert.Equal(1, UserManager.Shared.ContinuedCount);
 
         Host.Run(2.8f, Play.Frame);

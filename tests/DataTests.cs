@@ -16,14 +16,9 @@ public class DataTests
         return rows;
     }
 
-    static string Saved(string root)
+    static string SavedRow(int id)
     {
-        return File.ReadAllText(Path.Combine(root, "PDSaveData.pdd"));
-    }
-
-    static string SavedRow(string root, int id)
-    {
-        return Saved(root).Split('\n').First(line => line.StartsWith(id + "\t"));
+        return Play.Saved().Split('\n').First(line => line.StartsWith(id + "\t"));
     }
 
     [Fact]
@@ -97,30 +92,30 @@ public class DataTests
     [Fact]
     public void SaveFileIsWrittenOnEachChangeAndReadBackOnTheNextLaunch()
     {
-        string root = Play.Launch();
-        Assert.Equal(((TextAsset)Resources.Load("DataStorage/SaveData")).text, Saved(root));
+        Play.Launch();
+        Assert.Equal(((TextAsset)Resources.Load("DataStorage/SaveData")).text, Play.Saved());
         GameDataManager data = GameDataManager.Shared;
 
         data.SetBestScore(321);
-        Assert.Equal("0\tBestScore\t321", SavedRow(root, 0));
+        Assert.Equal("0\tBestScore\t321", SavedRow(0));
         data.SetCoin(45);
-        Assert.Equal("1\tCoin\t45", SavedRow(root, 1));
+        Assert.Equal("1\tCoin\t45", SavedRow(1));
         data.SetEnableBGM(false);
-        Assert.Equal("2\tBGM\tOff", SavedRow(root, 2));
+        Assert.Equal("2\tBGM\tOff", SavedRow(2));
         data.SetEnableSFX(false);
-        Assert.Equal("3\tSFX\tOff", SavedRow(root, 3));
+        Assert.Equal("3\tSFX\tOff", SavedRow(3));
         data.SetEnableRate(true);
-        Assert.Equal("4\tRate\tOn", SavedRow(root, 4));
+        Assert.Equal("4\tRate\tOn", SavedRow(4));
         data.DeadCountPlus();
-        Assert.Equal("5\tDeadCount\t1", SavedRow(root, 5));
+        Assert.Equal("5\tDeadCount\t1", SavedRow(5));
         data.conDeadCountPlus();
         data.conDeadCountPlus();
-        Assert.Equal("6\tConDeadCount\t2", SavedRow(root, 6));
+        Assert.Equal("6\tConDeadCount\t2", SavedRow(6));
         data.RecordCountPlus();
-        Assert.Equal("8\tRecordCount\t1", SavedRow(root, 8));
+        Assert.Equal("8\tRecordCount\t1", SavedRow(8));
         data.ResetconDeadCount();
         Assert.Equal(0, data.GetconDeadCount());
-        Assert.Equal("6\tConDeadCount\t2", SavedRow(root, 6));
+        Assert.Equal("6\tConDeadCount\t2", SavedRow(6));
 
         Play.Relaunch();
         data = GameDataManager.Shared;
@@ -141,7 +136,7 @@ public class DataTests
         string root = Play.Launch();
         string rows = "\n2\tBGM\tOff\n3\tSFX\tOn\n4\tRate\tOff\n5\tDeadCount\t3\n6\tConDeadCount\t0\n7\tPlayCount\t0\n8\tRecordCount\t0";
         File.WriteAllText(Path.Combine(root, "PDSaveData.pdd"),
-            "DonutCat save\nversion\t2\n" + Header + "\n0\tBestScore\t77\tstray\n1\tCoin\t5" + rows);
+            "save file\nversion\t2\n" + Header + "\n0\tBestScore\t77\tstray\n1\tCoin\t5" + rows);
         Play.Relaunch();
         GameDataManager data = GameDataManager.Shared;
         Assert.Equal(77, data.GetBestScore());
@@ -150,7 +145,7 @@ public class DataTests
         Assert.Equal(3, data.GetDeadCount());
 
         data.SetCoin(6);
-        Assert.Equal(Header + "\n0\tBestScore\t77\n1\tCoin\t6" + rows, Saved(root));
+        Assert.Equal(Header + "\n0\tBestScore\t77\n1\tCoin\t6" + rows, Play.Saved());
         Play.NoExceptions();
     }
 }

@@ -70,7 +70,7 @@ public class LCTests
                     bodies.Add(body);
                 }
                 byte[] answer = System.Text.Encoding.UTF8.GetBytes("pong " + context.Request.HttpMethod);
-                context.Response.AddHeader("X-Game", "donutcat");
+                context.Response.AddHeader("X-Test", "local");
                 context.Response.OutputStream.Write(answer, 0, answer.Length);
                 context.Response.Close();
             }
@@ -85,7 +85,7 @@ public class LCTests
             LCRestAPI.SendByHTTPGet(url + "score", LCRestAPI.JoinCallback(first, second), query);
             Assert.True(Wait(() => got.Count == 2));
             Assert.Equal(new[] { "first Success pong GET", "second Success pong GET" }, got);
-            Assert.Equal("donutcat", headers["X-GAME"]);
+            Assert.Equal("local", headers["X-TEST"]);
             Assert.Equal("/score", requests[0].Url.AbsolutePath);
             Assert.Equal("cat & donut", requests[0].QueryString["name"]);
 

@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -13,44 +11,6 @@ public class PauseBackTests
         Host.Key(KeyCode.Escape);
         Host.Frame(Play.Frame);
         Host.Frame(Play.Frame);
-    }
-
-    /// <summary>
-    /// Normal play with the scroll stopped and the score set; a branch on the cat's lane.
-    /// </summary>
-    static InGameState Hit(int score)
-    {
-        InGameState state = Play.State;
-        state.NormalSpeed = 0f;
-        state.scrollManager.scrollSpeed = 0f;
-        Play.Get<InGameScore>("ScoreManager").GameScore = score;
-        GameObject block = Play.Get<InGameCollectionBlock>("LBlockObjects").Blocks[9];
-        block.SetActive(true);
-        block.transform.position = new Vector3(-0.97f, -1.21f, 0f);
-        Host.Frame(Play.Frame);
-        return state;
-    }
-
-    /// <summary>
-    /// A fresh launch whose save holds the dead count, a run ending at the score, and the fish
-    /// ending up to the game-over panel or the rating popup.
-    /// </summary>
-    static InGameState Over(int score, int deaths)
-    {
-        Play.Launch();
-        string data = Environment.GetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH");
-        File.WriteAllText(Path.Combine(Path.GetDirectoryName(data), "PDSaveData.pdd"),
-            "saveID\tsaveName\tsaveValue\n0\tBestScore\t0\n1\tCoin\t0\n2\tBGM\tOn\n3\tSFX\tOn\n4\tRate\tOff\n5\tDeadCount\t"
-            + deaths + "\n6\tConDeadCount\t0\n7\tPlayCount\t0\n8\tRecordCount\t0");
-        Play.Relaunch();
-        Host.LoadScene("TestScene");
-        Host.Run(0.6f, Play.Frame);
-        Play.Click("Start");
-        Assert.True(Play.Until(() => Play.State.eGameState == InGameState.GameState.E_GAME_NORMAL, 10f));
-        InGameState state = Hit(score);
-        Assert.True(Play.Until(() => state.Over.activeSelf || state.Rating.activeSelf, 10f));
-        Host.Run(0.5f, Play.Frame);
-        return state;
     }
 
     [Fact]
@@ -139,7 +99,9 @@ public class PauseBackTests
         Assert.Equal(InGameState.GameState.E_GAME_NORMAL, state.eGameState);
         Assert.False(state.Resume.activeSelf);
 
-        Hit(2000);
+        Play.Still();
+        Play.Get<InGameScore>("ScoreManager").GameScore = 2000;
+        Play.Hit();
         Assert.True(Play.Until(() => state.Continue.activeSelf, 1.5f));
         Back();
         Assert.Equal(InGameState.GameState.E_GAME_FISH, state.eGameState);
@@ -151,7 +113,9 @@ public class PauseBackTests
     {
         foreach (bool thanks in new[] { false, true })
         {
-            InGameState state = Over(10, 10);
+            Play.Launch();
+            Play.WriteSave(0, 10);
+            InGameState state = Play.Over(10, 0);
             Assert.True(state.Rating.activeSelf);
             GameObject popup = state.Rating;
             if (thanks)
@@ -172,12 +136,14 @@ public class PauseBackTests
     [Fact]
     public void BackOnTheGameOverGoesThroughTheIrisToTheTitleOrAfterARecordToTheResults()
     {
-        InGameState state = Over(0, 0);
+        Play.Launch();
+        InGameState state = Play.Over(0, 0);
         Assert.False(state.NewRecord.activeSelf);
         Back();
         Assert.True(Play.Until(() => Application.loadedLevelName == "LoadScene", 3f));
 
-        state = Over(10, 0);
+        Play.Launch();
+        state = Play.Over(10, 0);
         Assert.True(state.NewRecord.activeSelf);
         Back();
         Assert.True(Play.Until(() => Application.loadedLevelName == "ResultScene", 1f));

@@ -3,8 +3,6 @@ using Xunit;
 
 public class PlayTests
 {
-    const float CatY = -1.21f;
-
     /// <summary>
     /// Normal play with the scroll stopped, so only the pieces a test places reach the cat; a
     /// fresh launch, or one that keeps the save.
@@ -22,11 +20,7 @@ public class PlayTests
         {
             Play.Normal();
         }
-        InGameState state = Play.State;
-        Assert.True(Play.Until(() => state.eGameState == InGameState.GameState.E_GAME_NORMAL, 10f));
-        state.NormalSpeed = 0f;
-        state.scrollManager.scrollSpeed = 0f;
-        return state;
+        return Play.Still();
     }
 
     /// <summary>
@@ -36,18 +30,6 @@ public class PlayTests
     {
         InGameCollectionBlock blocks = Play.Get<InGameCollectionBlock>(pool);
         return blocks.GetNoCreatedBlock() ?? blocks.Blocks[blocks.Blocks.Length - 1];
-    }
-
-    /// <summary>
-    /// Places the piece at x, y as a fresh arrival: off for a frame, then on for its trigger.
-    /// </summary>
-    static void Put(GameObject piece, float x, float y)
-    {
-        piece.SetActive(false);
-        Host.Frame(Play.Frame);
-        piece.transform.position = new Vector3(x, y, 0f);
-        piece.SetActive(true);
-        Host.Frame(Play.Frame);
     }
 
     [Fact]
@@ -61,7 +43,7 @@ public class PlayTests
         Assert.Equal(0.32f, cat.transform.position.x, 3);
         Assert.Equal(0, UserManager.Shared.BonusScore);
 
-        Put(Slot("RBlockObjects"), 1.092f, -0.3f);
+        Play.Put(Slot("RBlockObjects"), 1.092f, -0.3f);
         Assert.True(Play.Get<InGameFound>("Found").isCool);
         Host.Tap();
         Host.Run(0.05f, Play.Frame);
@@ -79,12 +61,12 @@ public class PlayTests
     {
         Still();
         InGameScore score = Play.Get<InGameScore>("ScoreManager");
-        Put(Slot("CoinObjects"), -0.5f, CatY);
+        Play.Put(Slot("CoinObjects"), -0.5f, Play.CatY);
         Assert.Equal(1, UserManager.Shared.GameCoin);
         Assert.Equal(1, UserManager.Shared.CoinCount);
-        Put(Slot("FoodObjects"), -0.55f, CatY);
+        Play.Put(Slot("FoodObjects"), -0.55f, Play.CatY);
         Assert.Equal(100, score.GameScore);
-        Put(Slot("BeerObject"), -0.5f, CatY);
+        Play.Put(Slot("BeerObject"), -0.5f, Play.CatY);
         Assert.Equal(600, score.GameScore);
         Host.Frame(Play.Frame);
         Assert.Equal(600, UserManager.Shared.GameScore);
@@ -97,13 +79,13 @@ public class PlayTests
         Still();
         GameObject coin = Slot("CoinObjects");
         for (int i = 0; i < 4; i++)
-            Put(coin, -0.5f, CatY);
+            Play.Put(coin, -0.5f, Play.CatY);
         Host.Run(0.45f, Play.Frame);
-        Put(coin, -0.5f, CatY);
+        Play.Put(coin, -0.5f, Play.CatY);
         Assert.Equal(5, UserManager.Shared.GameCoin);
         Assert.Equal(1, UserManager.Shared.CoinStack);
         for (int i = 0; i < 4; i++)
-            Put(coin, -0.5f, CatY);
+            Play.Put(coin, -0.5f, Play.CatY);
         Assert.Equal(14, UserManager.Shared.GameCoin);
         Assert.Equal(14, UserManager.Shared.CoinCount);
         Assert.Equal(0, UserManager.Shared.CoinStack);
@@ -116,17 +98,17 @@ public class PlayTests
         MenuStageWobble camera = Play.Get<MenuStageWobble>("Main Camera");
         SoundManager sound = SoundManager.Shared;
         GameObject beer = Slot("BeerObject");
-        Put(beer, -0.5f, CatY);
+        Play.Put(beer, -0.5f, Play.CatY);
         Assert.True(camera.RotateState);
         Assert.Same(sound.BGM_Sound[1], sound.BGM_Source.clip);
         Host.Run(2f, Play.Frame);
-        Put(beer, -0.5f, CatY);
+        Play.Put(beer, -0.5f, Play.CatY);
         Host.Run(3.5f, Play.Frame);
         Assert.True(camera.RotateState);
         Assert.Same(sound.BGM_Sound[1], sound.BGM_Source.clip);
         Assert.True(Play.Until(() => !camera.RotateState, camera.ArrTPattern[0] - 3f));
         Assert.Same(sound.BGM_Sound[0], sound.BGM_Source.clip);
-        Put(beer, -0.5f, CatY);
+        Play.Put(beer, -0.5f, Play.CatY);
         Assert.Same(sound.BGM_Sound[1], sound.BGM_Source.clip);
         Play.NoExceptions();
     }
@@ -135,7 +117,7 @@ public class PlayTests
     public void ABlockHitStopsTheRunAndSevenTenthsOfASecondLaterTheFishComes()
     {
         InGameState state = Still();
-        Put(Slot("LBlockObjects"), -0.97f, CatY);
+        Play.Put(Slot("LBlockObjects"), -0.97f, Play.CatY);
         Assert.Equal(InGameState.GameState.E_GAME_STOP, state.eGameState);
         Host.Tap();
         Host.Run(0.65f, Play.Frame);
@@ -153,7 +135,7 @@ public class PlayTests
         Play.Get<InGameScore>("ScoreManager").GameScore = score;
         UserManager.Shared.RealScore = bonus;
         UserManager.Shared.ContinuedCount = continued;
-        Put(Slot("LBlockObjects"), -0.97f, CatY);
+        Play.Put(Slot("LBlockObjects"), -0.97f, Play.CatY);
         Host.Run(0.8f, Play.Frame);
         return state.eGameState;
     }
@@ -175,7 +157,7 @@ public class PlayTests
             Still(run > 1);
             GameObject block = Slot("LBlockObjects");
             block.name = run < 3 ? "FirstBlock" : "4";
-            Put(block, -0.97f, CatY);
+            Play.Put(block, -0.97f, Play.CatY);
             Assert.Equal(run < 3 ? run : 0, GameDataManager.Shared.GetconDeadCount());
         }
     }

@@ -26,9 +26,10 @@ public class ServiceTests
     static void RunUntilCrash(bool forContinue)
     {
         Play.Click("Start");
-        Assert.True(Play.Until(() => Play.State.eGameState == InGameState.GameState.E_GAME_NORMAL, 10f));
+        Play.Still();
         UserManager.Shared.RealScore = forContinue ? 1500f : 0f;
-        Assert.True(Play.Until(() => GameObject.Find(forContinue ? "Continue" : "Over") != null, 30f));
+        Play.Hit();
+        Assert.True(Play.Until(() => GameObject.Find(forContinue ? "Continue" : "Over") != null, 10f));
         Host.Frame(Play.Frame);
     }
 
@@ -173,7 +174,9 @@ public class ServiceTests
         Host.Run(1.05f, Play.Frame);
         Assert.True(timer.Minute == 2 && timer.Second == 59);
 
-        Assert.True(Play.Until(() => GameObject.Find("Continue") != null, 30f));
+        Host.Run(2.1f, Play.Frame);
+        Play.Hit();
+        Assert.True(Play.Until(() => GameObject.Find("Continue") != null, 2f));
         Host.Run(0.2f, Play.Frame);
         Play.Log.Clear();
         Play.Click("AD");
