@@ -239,7 +239,7 @@ public static class Scenes
             catScript.isSurp = true;
         }));
 
-        GameObject found = Make("Found", cat.transform.position.x, cat.transform.position.y);
+        GameObject found = Make("Found", null, cat.transform.position.x, cat.transform.position.y);
         found.transform.rotation = Quaternion.AngleAxis(90f, new Vector3(0f, 0f, 1f));
         Add<InGameFound>(found).Cat = cat;
         Box(found, 1.2f, 0.4f);
@@ -458,11 +458,6 @@ public static class Scenes
         Add<Animator>(go);
         Add<MenuTutorial>(go);
         return go;
-    }
-
-    static GameObject Make(string name, float x, float y)
-    {
-        return Make(name, null, x, y);
     }
 
     /// <summary>
