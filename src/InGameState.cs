@@ -141,9 +141,9 @@ public class InGameState : MonoBehaviour {
 
         if (eGameState == GameState.E_GAME_NORMAL) {
             this.scrollManager.scrollSpeed = NormalSpeed;
-            // Fires once per run because both this HighScored and the donut's gate it; "<=" means
-            // tying the best score already counts.
-            if (UserManager.Shared.BestScore <= UserManager.Shared.GameScore + UserManager.Shared.BonusScore && !HighScored &&!Donut.GetComponent<InGameDonut>().HighScored) {
+            // Fires once per run because both this HighScored and the donut's gate it, and not
+            // once the donut has gone above the screen; "<=" means tying the best score already counts.
+            if (UserManager.Shared.BestScore <= UserManager.Shared.GameScore + UserManager.Shared.BonusScore && !HighScored && Donut != null &&!Donut.GetComponent<InGameDonut>().HighScored) {
                 Donut.GetComponent<Animator>().enabled = false;
                 this.scrollManager.objectsForScroll.Add(Donut);
                 Donut.GetComponent<InGameDonut>().DonutAni.Play("DonutIdle");

@@ -90,6 +90,8 @@ public class RunTests
         Assert.Equal(markers, tutorial.Count);
 
         // Play: the scroll at NormalSpeed times the stage speed, the score from the distance.
+        InGameScore scores = Play.Get<InGameScore>("ScoreManager");
+        scores.BestScore = int.MaxValue;
         Play.Click("Start");
         Assert.True(Play.Until(() => Play.State.scrollManager.scrollSpeed == Play.State.NormalSpeed, 10f));
         Host.Named("Cat").GetComponent<BoxCollider2D>().enabled = false;
@@ -103,6 +105,11 @@ public class RunTests
         // Once branches leave below -6, the next sequence is laid and the stage goes on.
         Assert.True(Play.Until(() => StageIndex() == stage + 1, 10f));
         Assert.Equal(1f + 0.02f * (stage + 1), bgm.pitch, 0.001f);
+
+        // Passing the best once the donut has gone above the screen.
+        Assert.True(Play.Until(() => Host.Named("Donut") == null, 10f));
+        scores.BestScore = 1;
+        Host.Run(1f, Play.Frame);
         Play.NoExceptions();
     }
 
