@@ -8,8 +8,8 @@ public class MenuContinue : MonoBehaviour
 	public int Count;
 	private float TempCount;
 
-	// Use this for initialization
-	void Start () 
+	// Runs each time the panel opens, so every offer counts down from 3.
+	void OnEnable () 
 	{
 		Count = 3;
 		TempCount = 0.0f;	
@@ -25,14 +25,13 @@ public class MenuContinue : MonoBehaviour
 		{
 			Count--;
 			TempCount = 0.0f;
-		}
 
-		// Stays true every frame after the countdown, so the state and die sound are set again
-		// each frame.
-		if(Count < 0)
-		{
-			gameState.GetComponent<InGameState>().eGameState = InGameState.GameState.E_GAME_FISH;
-			SoundManager.Shared.PlaySFXSound(SoundManager.eSFX.E_SFX_DIE);
+			// Once, when the countdown runs out, as CloseBtn does.
+			if(Count < 0)
+			{
+				gameState.GetComponent<InGameState>().eGameState = InGameState.GameState.E_GAME_FISH;
+				SoundManager.Shared.PlaySFXSound(SoundManager.eSFX.E_SFX_DIE);
+			}
 		}
 
 		gameObject.GetComponent<UILabel>().text = Count.ToString();	

@@ -36,6 +36,8 @@ public class ContinueTests
     {
         InGameState state = Offer(250);
         Assert.Equal("100", state.ContinueLabel.text);
+        Host.Run(1.2f, Play.Frame);
+        Assert.Equal("2", Play.Get<UILabel>("CountDown").text);
         Play.Click("ContinueBtn");
         Assert.Equal(InGameState.GameState.E_GAME_NORMAL, state.eGameState);
         Assert.False(state.Continue.activeSelf);
@@ -49,6 +51,7 @@ public class ContinueTests
         Host.Run(0.3f, Play.Frame);
         Hit(state);
         Assert.Equal("200", state.ContinueLabel.text);
+        Assert.Equal("3", Play.Get<UILabel>("CountDown").text);
         Assert.Equal("UI_BTN_BG9", state.ContinueBG.GetComponent<UIButton>().normalSprite);
         Play.Click("ContinueBtn");
         Assert.Equal(InGameState.GameState.E_GAME_CONTINUE, state.eGameState);
@@ -109,7 +112,9 @@ public class ContinueTests
         Host.Run(3.5f, Play.Frame);
         Assert.Equal(InGameState.GameState.E_GAME_CONTINUE, state.eGameState);
         Assert.True(Play.Until(() => state.eGameState == InGameState.GameState.E_GAME_FISH, 1f));
-        Assert.Contains(Play.Log, line => line.StartsWith("Log: Analytics.CustomEvent GameOver"));
+        Host.Run(0.6f, Play.Frame);
+        Assert.Single(Play.Log, line => line.StartsWith("Log: Analytics.CustomEvent GameOver"));
+        Assert.Single(Play.Log, line => line.Contains(".ReportScore("));
 
         state = Offer(0);
         Play.Click("CloseBtn");
