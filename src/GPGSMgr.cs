@@ -25,7 +25,8 @@ public class GPGSMgr : MonoBehaviour {
 	public void Start() {
 		GooglePlayGames.PlayGamesPlatform.DebugLogEnabled = true;
 		GooglePlayGames.PlayGamesPlatform.Activate();
-		SignIn ();
+		if (!IsSignIn ())
+			SignIn ();
 	}
 
 	// 로그인되어있는가

@@ -43,6 +43,9 @@ public class ServiceTests
     {
         Title();
         Assert.True(Social.localUser.authenticated);
+        Host.LoadScene("TestScene");
+        Host.Run(0.6f, Play.Frame);
+        Assert.True(Social.localUser.authenticated);
         Reveal("MenuButton", "GooglePlayButton");
         Play.Click("GooglePlayButton");
         Host.Frame(Play.Frame);
