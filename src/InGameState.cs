@@ -78,7 +78,13 @@ public class InGameState : MonoBehaviour {
     }
     private bool feverEffectState;
 
+    // The GameState kept from the last run; each TestScene load makes a new one, which takes over.
+    private static InGameState keptState;
+
 	private void Awake(){
+        if (keptState != null)
+            Destroy (keptState.gameObject);
+        keptState = this;
         DontDestroyOnLoad (this.transform.gameObject);
 	}
     private void Start () {

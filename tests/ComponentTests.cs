@@ -150,8 +150,9 @@ public class ComponentTests
         InGameState state = null;
         InGameDonut donut = Built(() =>
         {
-            state = At("RunState", 0f, 0f).AddComponent<InGameState>();
-            state.enabled = false;
+            GameObject holder = At("RunState", 0f, 0f);
+            holder.SetActive(false);
+            state = holder.AddComponent<InGameState>();
             InGameDonut d = At("Runner", 0f, -2f).AddComponent<InGameDonut>();
             d.gameState = state;
             d._Dust = d.gameObject.AddComponent<ParticleSystem>();

@@ -79,6 +79,7 @@ public class GameOverTests
         Host.Run(0.6f, Play.Frame);
         Assert.Equal(InGameState.GameState.E_GAME_MENU, Play.State.eGameState);
         Assert.True(GameObject.Find("Start") != null);
+        Assert.Null(GameObject.Find("ReStart"));
         Play.NoExceptions();
     }
 }
