@@ -164,6 +164,9 @@ public class MenuAdsTimer : MonoBehaviour {
 		
 		if(TempTime <= 0)
 		{
+			// Nothing is left, so the running timer ends the cooldown on its next tick.
+			Minute = 0;
+			Second = 0;
 		}
 		
 		else

@@ -225,6 +225,10 @@ public class ServiceTests
         SaveCooldown(left / 60, left % 60, 30);
         Host.Pause(false);
         Assert.InRange(Left(), left - 32, left - 30);
+        Host.Pause(true);
+        SaveCooldown(0, 5, 8);
+        Host.Pause(false);
+        Assert.True(Play.Until(() => MenuAdsTimer.Shared.AdsEnable, 1.1f));
 
         SaveCooldown(0, 20, 25);
         Play.Relaunch();
