@@ -57,9 +57,8 @@ public class MenuEveryPlayButtons : MonoBehaviour
 		{
 			currentTime += Time.deltaTime;
 			
-			// One reveal per 0.1 s; the bound stops at E_LENGTH-1, so only E_REC and E_CAMERA are
-			// ever shown.
-			if(currentTime > 0.1f && Buttonindex < (int)eButtons.E_LENGTH-1)
+			// One reveal per 0.1 s until all E_LENGTH buttons are active.
+			if(currentTime > 0.1f && Buttonindex < (int)eButtons.E_LENGTH)
 			{
 				Buttons[Buttonindex].SetActive(true);
 				state[Buttonindex]=true;

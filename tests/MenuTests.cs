@@ -92,7 +92,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void EveryplayFolderRevealsOnlyRecAndCameraAndHidesThem()
+    public void EveryplayFolderRevealsRecCameraAndStreamAndHidesThem()
     {
         Play.Title();
         GameObject[] buttons = Play.Get<MenuEveryPlayButtons>("EveryPlayButtons").Buttons;
@@ -100,7 +100,9 @@ public class MenuTests
         Host.Run(0.15f, Play.Frame);
         Assert.True(buttons[0].activeSelf && !buttons[1].activeSelf);
         Host.Run(0.6f, Play.Frame);
-        Assert.True(buttons[1].activeSelf && !buttons[2].activeSelf);
+        Assert.True(buttons[1].activeSelf && buttons[2].activeSelf);
+        Play.Click("StreamButton");
+        Assert.Contains("Log: Everyplay.Show", Play.Log);
 
         Play.Click("EveryPlayButton");
         Host.Frame(Play.Frame);
