@@ -25,6 +25,7 @@ public class EffectManager : MonoBehaviour
                 if(FeverEffect[i].transform.position.y < -10.0f)
                 {
                     Debug.Log(i.ToString() + "ActiveFalse");
+                    bEffect[i] = false;
                 }
             }
         }

@@ -127,7 +127,8 @@ public class ComponentTests
         Assert.True(effects.bEffect[1] && !effects.bEffect[2] && effects.FeverEffect[1].GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("GetEffect"));
         for (int i = 0; i < 7; i++)
             effects.ActiveFeverEffect(Vector3.zero);
-        effects.bEffect[4] = false;
+        effects.FeverEffect[4].transform.position = new Vector3(0f, -11f, 0f);
+        Host.Frame(Play.Frame);
         effects.ActiveFeverEffect(new Vector3(5f, 5f, 0f));
         Assert.Equal(new Vector3(5f, 5f, 0f), effects.FeverEffect[4].transform.position);
         effects.ActiveFeverEffect(new Vector3(9f, 9f, 0f));
