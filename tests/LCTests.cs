@@ -120,6 +120,24 @@ public class LCTests
     }
 
     [Fact]
+    public void ConnectionTypeFollowsTheReachability()
+    {
+        try
+        {
+            Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+            Assert.Equal(LCRestAPIConnectionType.Wifi, LCRestAPI.connectionType);
+            Application.internetReachability = NetworkReachability.ReachableViaCarrierDataNetwork;
+            Assert.Equal(LCRestAPIConnectionType.LTE, LCRestAPI.connectionType);
+            Application.internetReachability = NetworkReachability.NotReachable;
+            Assert.Equal(LCRestAPIConnectionType.Disconnect, LCRestAPI.connectionType);
+        }
+        finally
+        {
+            Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+        }
+    }
+
+    [Fact]
     public void MaskedValuesGiveBackTheirValuesAndArithmetic()
     {
         LCInt a = 1234567, b = -89;

@@ -73,10 +73,15 @@ public class LCRestAPI
 	public static LCRestAPIConnectedCallback connectionChangeCallbackInThisScene;		/**< @brief connectionChangeCallback의 기본 이벤트입니다. */
 
 	/// <summary>
-	/// Always reports Disconnect.
+	/// From the device's reachability: Wifi on a local-area network, LTE on carrier data,
+	/// Disconnect when not reachable.
 	/// </summary>
 	public static LCRestAPIConnectionType connectionType {
 		get {
+			if (Application.internetReachability == NetworkReachability.ReachableViaLocalAreaNetwork)
+				return LCRestAPIConnectionType.Wifi;
+			if (Application.internetReachability == NetworkReachability.ReachableViaCarrierDataNetwork)
+				return LCRestAPIConnectionType.LTE;
 			return LCRestAPIConnectionType.Disconnect;
 		}
 	}
