@@ -475,7 +475,7 @@ public class GameDataManager : MonoBehaviour {
     {
         // An unknown stage gives IndexOf -1, so index becomes 0 and the first stage is returned.
         // From the last stage, for example the third of three, index 3 is past the end. LastStage
-        // is then set and the same stage comes back. This class never clears LastStage.
+        // is then set and the same stage comes back. A new run clears LastStage (InGameState.Start).
         int index = stageList.IndexOf(stageData)+1;
         if (stageList.Count <= index)
         {

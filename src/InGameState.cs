@@ -99,6 +99,8 @@ public class InGameState : MonoBehaviour {
         eGameState = GameState.E_GAME_MENU;
 
         HighScored = false;
+        // A new run starts from the first stage, so it leaves the last stages' pool too.
+        GameDataManager.Shared.LastStage = false;
         Stage = GameDataManager.Shared.GetFirstStage ();
 
         FeverTime = 0;

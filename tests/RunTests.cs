@@ -43,6 +43,9 @@ public class RunTests
     public void GoStartAfterAGameOverRestartsStraightIntoTheIntro()
     {
         Play.Normal().eGameState = InGameState.GameState.E_GAME_FISH;
+        GameDataManager data = GameDataManager.Shared;
+        data.GetNextStage(data.GetLastStage());
+        Assert.True(data.LastStage);
         Assert.True(Play.Until(() => Play.State.eGameState == InGameState.GameState.E_GAME_OVER && GameObject.Find("GoStart") != null, 10f));
         Assert.Equal("RecordScene", Application.loadedLevelName);
         Host.Run(0.2f, Play.Frame);
@@ -50,7 +53,7 @@ public class RunTests
         Assert.True(GameDataManager.Shared.UserRestart);
 
         Assert.True(Play.Until(() => Application.loadedLevelName == "TestScene" && Play.State.eGameState == InGameState.GameState.E_GAME_INTRO, 10f));
-        Assert.False(GameDataManager.Shared.UserRestart);
+        Assert.False(data.UserRestart || data.LastStage);
         Assert.True(MenuBar.Instance.GameStarted);
         Assert.False(Host.Named("Start").activeSelf);
         Assert.False(Host.Named("Logo").activeSelf);
