@@ -58,10 +58,16 @@ public static class Program
                 target = GameObject.Find(arg);
                 if (target == null)
                     return "no active object " + arg;
-                if (words[0] == "click")
-                    Host.Click(target);
-                else if (words.Length > 2)
-                    target.SendMessage(words[2]);
+                Host.Frame(FrameTime, () =>
+                {
+                    if (words[0] == "click")
+                        Host.Click(target);
+                    else if (words.Length > 2)
+                        target.SendMessage(words[2]);
+                });
+                return null;
+            case "mouse":
+                Host.MouseTo(new Vector3(float.Parse(arg, CultureInfo.InvariantCulture), float.Parse(words[2], CultureInfo.InvariantCulture), 0f));
                 break;
             case "show":
                 return Show(arg);

@@ -30,6 +30,9 @@ public class PauseBackTests
         Assert.Equal(InGameState.GameState.E_GAME_PAUSE, state.eGameState);
         Assert.Contains(1, LocalNotification.Pending);
         Assert.True(Play.Until(() => state.Resume.activeSelf, 0.6f));
+        Play.Click("Resume");
+        Assert.Equal(InGameState.GameState.E_GAME_NORMAL, state.eGameState);
+        Host.Pause(true);
         Host.Pause(false);
         Assert.Empty(LocalNotification.Pending);
         int score = Play.Get<InGameScore>("ScoreManager").GameScore;

@@ -147,8 +147,7 @@ public static class Play
     {
         GameObject target = GameObject.Find(name);
         Assert.True(target != null, "no active " + name);
-        Host.Click(target);
-        Host.Frame(Frame);
+        Host.Frame(Frame, () => Host.Click(target));
     }
 
     /// <summary>

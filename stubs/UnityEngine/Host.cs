@@ -122,6 +122,15 @@ namespace UnityEngine
 
         public static void Frame(float frameTime)
         {
+            Frame(frameTime, null);
+        }
+
+        /// <summary>
+        /// A frame that handles the input as a touch is handled: after the Start of every script
+        /// active by then, before the Updates.
+        /// </summary>
+        public static void Frame(float frameTime, Action input)
+        {
             Time.Advance(frameTime);
             Input.BeginFrame();
             List<Action> due = later;
@@ -136,6 +145,8 @@ namespace UnityEngine
                     Call(script, "Start", null);
                 }
             }
+            if (input != null)
+                Guard(input);
             foreach (MonoBehaviour script in scripts)
             {
                 if (script.started && Runs(script))
