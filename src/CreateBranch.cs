@@ -49,7 +49,7 @@ public class CreateBranch : MonoBehaviour {
                     break;
             }
             BoxCollider2D boxCollider = objcolider.AddComponent<BoxCollider2D>();
-            boxCollider.size = Block1ColSize;
+            boxCollider.size = a == 0 ? Block1ColSize : a == 1 ? Block2ColSize : Block3ColSize;
             Rigidbody2D rigid = objcolider.AddComponent<Rigidbody2D>();
             rigid.mass = 1;
             rigid.gravityScale = 1.0f;

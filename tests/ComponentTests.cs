@@ -28,14 +28,20 @@ public class ComponentTests
     public void CreateBranchPoolsFortyScrollingBlocksAndGrowsByABatchWhenEmpty()
     {
         Play.Launch();
+        Sprite[] sprites = { Sprite(100f), Sprite(60f), Sprite(30f) };
+        Vector2[] sizes = { new Vector2(1f, 0.2f), new Vector2(0.6f, 0.2f), new Vector2(0.3f, 0.2f) };
         CreateBranch branch = Built(() =>
         {
             ScrollMNG scroll = At("Scroll", 0f, 0f).AddComponent<ScrollMNG>();
             scroll.objectsForScroll = new List<GameObject>();
             CreateBranch b = At("Branch", 0f, 0f).AddComponent<CreateBranch>();
             b.scManager = scroll;
-            b.Block1Sprite = b.Block2Sprite = b.Block3Sprite = Sprite(100f);
-            b.Block1ColSize = new Vector2(1f, 0.2f);
+            b.Block1Sprite = sprites[0];
+            b.Block2Sprite = sprites[1];
+            b.Block3Sprite = sprites[2];
+            b.Block1ColSize = sizes[0];
+            b.Block2ColSize = sizes[1];
+            b.Block3ColSize = sizes[2];
             return b;
         });
         Host.Run(1f, Play.Frame);
@@ -44,6 +50,8 @@ public class ComponentTests
         Assert.Equal(1f, blocks[0].transform.position.y, 2);
         Assert.Equal(40f, blocks[39].transform.position.y, 2);
         Assert.All(blocks, b => Assert.True(b.CompareTag("blocks") && b.GetComponent<Rigidbody2D>().isKinematic));
+        // Each block's collider has the size of the sprite it drew.
+        Assert.All(blocks, b => Assert.Equal(sizes[Array.IndexOf(sprites, b.GetComponent<SpriteRenderer>().sprite)], b.GetComponent<BoxCollider2D>().size));
 
         Assert.Same(blocks[39], branch.GetBlock());
         for (int i = 0; i < 39; i++)
