@@ -250,7 +250,11 @@ public class ComponentTests
             Array.ForEach(result.ShowObj, o => o.SetActive(false));
             credit = At("Credit", 0f, 0f).AddComponent<MenuCredit>();
             credit.contents = (RectTransform)new GameObject("Contents", typeof(RectTransform)).transform;
-            return At("Bow", 0f, 0f).AddComponent<MenuRainBow>();
+            GameObject sky = At("Sky", 0f, 2f);
+            sky.transform.localScale = new Vector3(0.5f, 0.5f, 1f);
+            GameObject strip = At("Bow", 0f, 0f);
+            strip.transform.SetParent(sky.transform, false);
+            return strip.AddComponent<MenuRainBow>();
         });
         float minGlow = 1f, minStar = 1f, minX = 10f, maxX = 10f;
         for (int f = 0; f < 45; f++)
@@ -263,6 +267,7 @@ public class ComponentTests
         }
         Assert.True(result.ShowObj[0].activeSelf && !result.ShowObj[1].activeSelf && !result.LerpState);
         Assert.Equal(-75f, bow.transform.localPosition.x, 0);
+        Assert.Equal(0f, bow.transform.localPosition.y);
         Assert.Equal(new Vector2(545f, -545f), new Vector2(loop.Loop1[0].transform.localPosition.y, loop.Loop2[0].transform.localPosition.y));
         Assert.InRange(loop.Loop1[0].transform.localPosition.x, 900f, 1050f);
         Assert.True(minGlow < 0.3f && glow.color.r > minGlow);
