@@ -70,8 +70,8 @@ public class MenuCropIRIS : MonoBehaviour {
 		}
 		
 		
-		if((int) gameState.GetComponent<InGameState>().eGameState == (int) InGameState.GameState.E_GAME_FISH || 
-		   gameState.GetComponent<InGameState>().eGameState == InGameState.GameState.E_GAME_INTRO)	
+		if(gameState != null && ((int) gameState.GetComponent<InGameState>().eGameState == (int) InGameState.GameState.E_GAME_FISH || 
+		   gameState.GetComponent<InGameState>().eGameState == InGameState.GameState.E_GAME_INTRO))	
 		{
 			Speed = 0.1f;
 		}else{

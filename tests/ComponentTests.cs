@@ -279,4 +279,21 @@ public class ComponentTests
         Assert.True(result.ShowObj[1].activeSelf && result.LerpState && bow.transform.localPosition.x > 300f);
         Play.NoExceptions();
     }
+
+    [Fact]
+    public void IrisOutsideTheRunClosesAndLoadsTheLoader()
+    {
+        Play.Launch();
+        Host.LoadScene("ResultScene");
+        MenuCropIRIS iris = Built(() =>
+        {
+            GameObject go = At("IRIS", 0f, 0f);
+            go.AddComponent<UIPanel>().baseClipRegion = new Vector4(0f, 0f, 100f, 100f);
+            return go.AddComponent<MenuCropIRIS>();
+        });
+        Host.Frame(Play.Frame);
+        iris.gameEnd = true;
+        Assert.True(Play.Until(() => Application.loadedLevelName == "LoadScene", 1.5f));
+        Play.NoExceptions();
+    }
 }
