@@ -16,7 +16,7 @@ public class LoadScene : MonoBehaviour {
 	{
 		if (IsLoadGame == false) {
 			IsLoadGame = true;
-			async = Application.LoadLevelAsync("TestScene");
+			async = Application.LoadLevelAsync(strSceneName);
 			while (!async.isDone) {
 				float p = async.progress * 100f;
 				int pRounded = Mathf.RoundToInt(p);
@@ -31,7 +31,7 @@ public class LoadScene : MonoBehaviour {
 		fTime += Time.deltaTime;
 		// Runs once, when FBcomplete is set or after five seconds; CallScene blocks later frames.
 		if (CallScene == false && FBManager.Shared.FBcomplete || CallScene == false && fTime > 5.0f ) {
-			StartCoroutine("StartLoad","SceneGame");
+			StartCoroutine("StartLoad","TestScene");
 			CallScene = true;
 		}
 	}
