@@ -193,8 +193,9 @@ public class GameDataManager : MonoBehaviour {
 
     public void ResetconDeadCount()
     {
-        // This changes only the in-memory table; no SaveData call follows it here.
         GLManager.saveDataTableList[6]["saveValue"] = "0";
+
+        GLManager.SaveData();
     }
 
     //<Summary>

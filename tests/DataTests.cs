@@ -114,8 +114,8 @@ public class DataTests
         data.RecordCountPlus();
         Assert.Equal("8\tRecordCount\t1", SavedRow(8));
         data.ResetconDeadCount();
-        Assert.Equal(0, data.GetconDeadCount());
-        Assert.Equal("6\tConDeadCount\t2", SavedRow(6));
+        Assert.Equal("6\tConDeadCount\t0", SavedRow(6));
+        data.conDeadCountPlus();
 
         Play.Relaunch();
         data = GameDataManager.Shared;
@@ -125,7 +125,7 @@ public class DataTests
         Assert.False(data.isEnableSFX());
         Assert.True(data.isEnableRate());
         Assert.Equal(1, data.GetDeadCount());
-        Assert.Equal(2, data.GetconDeadCount());
+        Assert.Equal(1, data.GetconDeadCount());
         Assert.Equal(1, data.GetRecordCount());
         Play.NoExceptions();
     }
