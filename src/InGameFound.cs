@@ -42,8 +42,9 @@ public class InGameFound : MonoBehaviour {
 
     void OnTriggerExit2D(Collider2D other)
     {
-        // Any exit clears the flag, even if another block is still overlapping.
-        isCool = false;
+        // A block leaving clears the flag, even if another block is still overlapping.
+        if ( other.CompareTag("blocks") )
+            isCool = false;
     }
 
 }
