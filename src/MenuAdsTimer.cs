@@ -120,9 +120,9 @@ public class MenuAdsTimer : MonoBehaviour {
 
 		PlayerPrefs.SetString("LastPlayTime","0");
 
-		// Starts even when ads are enabled; UpdateTimer then idles until StartTimer is called
-		// again.
-		StartTimer();
+		// Only a cooldown with time left runs on; an expired one leaves ads enabled.
+		if(TempTime > 0)
+			StartTimer();
 	}
 
 	/// <summary>
