@@ -45,9 +45,9 @@ public class FBManager : MonoBehaviour {
     }
 
     void LoginCallback(FBResult result) {
-        if (result.Error != null) {
+        if (result.Error == null && FB.IsLoggedIn) {
             print("Logged In");
-        } else if (FB.IsLoggedIn == false) {
+        } else {
             print ("Failed");
         }
         
