@@ -8,7 +8,7 @@ public class InGameBlocks : MonoBehaviour {
 	/// </summary>
 	public InGameBlocks() {}
 
-	private void OnColliderEnter2D()
+	private void OnCollisionEnter2D()
 	{
 		Debug.Log("COL");
 		return;
