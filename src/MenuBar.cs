@@ -9,10 +9,11 @@ public class MenuBar : MonoBehaviour {
 	
 	void Awake()
 	{
-		// A duplicate is destroyed, yet Instance is still set to it on the next line.
+		// A duplicate is destroyed and leaves Instance as it was.
 		if (Instance != null && Instance != this)
 		{
 			Destroy(gameObject);
+			return;
 		}	
 		
 		Instance = this;
