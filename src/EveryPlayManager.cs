@@ -27,6 +27,12 @@ public class EveryPlayManager : MonoBehaviour {
 		}
 	}
 
+	void OnDestroy()
+	{
+		Everyplay.FaceCamRecordingPermission -= FaceCamRecordingPermission;
+		Everyplay.UploadDidComplete -= HandleUploadDidComplete;
+	}
+
 	public bool isRecEveryPlay()
 	{
 		return Everyplay.IsRecording ();
@@ -60,6 +66,7 @@ public class EveryPlayManager : MonoBehaviour {
 		// The score metadata is total score, meaning game score plus bonus.
 		Everyplay.SetMetadata ("Score", (UserManager.Shared.GameScore + UserManager.Shared.BonusScore));
 		Everyplay.ShowSharingModal ();
+		Everyplay.UploadDidComplete -= HandleUploadDidComplete;
 		Everyplay.UploadDidComplete += HandleUploadDidComplete;
 	}
 
@@ -72,9 +79,9 @@ public class EveryPlayManager : MonoBehaviour {
 	void FaceCamRecordingPermission(bool granted) {
 		
 		faceCamPermissionGranted = granted;
-		// Starts the pending session, and the pending flag clears only once a session is confirmed
-		// running.
-		if (startFaceCamWhenPermissionGranted) {
+		// Once granted, starts the pending session, and the pending flag clears only once a session
+		// is confirmed running.
+		if (granted && startFaceCamWhenPermissionGranted) {
 			Everyplay.FaceCamStartSession();
 			if (Everyplay.FaceCamIsSessionRunning()) {
 				startFaceCamWhenPermissionGranted = false;
