@@ -149,7 +149,7 @@ public class LCTests
         a++;
         Assert.Equal(1234568, (int)a);
         Assert.True(new LCInt(5) == 5);
-        Assert.False(new LCInt(5).Equals(new LCInt(5)));
+        Assert.True(new LCInt(5).Equals(new LCInt(5)));
         Assert.Equal(0, (int)default(LCInt));
 
         LCFloat f = 3.25f;

@@ -78,17 +78,16 @@ public struct LCDouble
 	}
 	
 	/// <summary>
-	/// ValueType equality compares the stored masked bits. Two equal values under different keys
-	/// are not Equals, while == compares the decoded values.
+	/// Compares the decoded values, so equal values under different keys are Equals.
 	/// </summary>
 	public override bool Equals(object obj)
 	{
-		return base.Equals(obj);
+		return obj is LCDouble && ((double)this).Equals((double)(LCDouble)obj);
 	}
 	
 	public override int GetHashCode()
 	{
-		return base.GetHashCode();
+		return ((double)this).GetHashCode();
 	}
 	
 	////////////////////////////////////////////////////////////////////////////////

@@ -80,16 +80,16 @@ public struct LCFloat
 	}
 	
 	/// <summary>
-	/// Compares the masked bits, not the value. Use == to compare decoded values.
+	/// Compares the decoded values, so equal values under different keys are Equals.
 	/// </summary>
 	public override bool Equals(object obj)
 	{
-		return base.Equals(obj);
+		return obj is LCFloat && ((float)this).Equals((float)(LCFloat)obj);
 	}
 	
 	public override int GetHashCode()
 	{
-		return base.GetHashCode();
+		return ((float)this).GetHashCode();
 	}
 	
 	////////////////////////////////////////////////////////////////////////////////

@@ -76,17 +76,16 @@ public struct LCInt
 	}
 	
 	/// <summary>
-	/// Compares the masked bits, so equal ints under different keys differ here. Use == for the
-	/// value.
+	/// Compares the decoded values, so equal ints under different keys are Equals.
 	/// </summary>
 	public override bool Equals(object obj)
 	{
-		return base.Equals(obj);
+		return obj is LCInt && ((int)this).Equals((int)(LCInt)obj);
 	}
 	
 	public override int GetHashCode()
 	{
-		return base.GetHashCode();
+		return ((int)this).GetHashCode();
 	}
 	
 	////////////////////////////////////////////////////////////////////////////////
