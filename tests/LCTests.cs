@@ -156,12 +156,26 @@ public class LCTests
         Assert.Equal(3.25f, (float)f);
         Assert.Equal(-0.001f, (float)new LCFloat(-0.001f));
         Assert.Equal(10f, (float)(new LCFloat(7f) + 3f));
+        LCFloat half = 0.5f;
+        Assert.Equal(1f, (float)(half + half));
+        Assert.Equal(1.5f, (float)(new LCFloat(3f) * half));
+        Assert.Equal(6.5f, (float)(f / half));
+        Assert.True(f != 3.75f && !(f == 3.75f));
+        f++;
+        Assert.Equal(4.25f, (float)f);
         Assert.Equal(0f, (float)default(LCFloat));
 
         LCDouble d = -1234.5678901234;
         Assert.Equal(-1234.5678901234, (double)d);
         Assert.Equal(double.MaxValue, (double)new LCDouble(double.MaxValue));
         Assert.Equal(42.0, (double)(new LCDouble(6.0) * 7.0));
+        LCDouble quarter = 0.25;
+        Assert.Equal(0.5, (double)(quarter + quarter));
+        Assert.Equal(0.125, (double)(quarter * 0.5));
+        Assert.Equal(-4938.2715604936, (double)(d / quarter), 9);
+        Assert.True(new LCDouble(1.2) != 1.9 && !(new LCDouble(1.2) == 1.9));
+        d--;
+        Assert.Equal(-1235.5678901234, (double)d, 9);
         Assert.Equal(0.0, (double)default(LCDouble));
     }
 

@@ -122,46 +122,42 @@ public struct LCDouble
 	public static LCDouble operator +(LCDouble lcValueA, LCDouble lcValueB)
 	{
 		
-		// Both operands are truncated to int first, so 2.5 + 2.5 gives 4.0.
-		return new LCDouble((int)lcValueA + (int)lcValueB);
+		return new LCDouble((double)lcValueA + (double)lcValueB);
 	}
 	
 	public static LCDouble operator -(LCDouble lcValueA, LCDouble lcValueB)
 	{
-		return new LCDouble((int)lcValueA - (int)lcValueB);
+		return new LCDouble((double)lcValueA - (double)lcValueB);
 	}
 	
 	public static LCDouble operator *(LCDouble lcValueA, LCDouble lcValueB)
 	{
-		return new LCDouble((int)lcValueA * (int)lcValueB);
+		return new LCDouble((double)lcValueA * (double)lcValueB);
 	}
 	
 	public static LCDouble operator /(LCDouble lcValueA, LCDouble lcValueB)
 	{
-		// Integer division: 7.9 / 2.0 gives 3.0, and a divisor below 1 in magnitude throws
-		// DivideByZeroException.
-		return new LCDouble((int)lcValueA / (int)lcValueB);
+		return new LCDouble((double)lcValueA / (double)lcValueB);
 	}
 	
 	public static LCDouble operator ++(LCDouble lcValueA)
 	{
-		return new LCDouble((int)lcValueA + 1);
+		return new LCDouble((double)lcValueA + 1);
 	}
 	
 	public static LCDouble operator --(LCDouble lcValueA)
 	{
-		return new LCDouble((int)lcValueA - 1);
+		return new LCDouble((double)lcValueA - 1);
 	}
 	
 	public static bool operator ==(LCDouble lcValueA, LCDouble lcValueB)
 	{
-		// Equality uses the truncated ints, so 1.2 == 1.9 is true.
-		return (int)lcValueA == (int)lcValueB;
+		return (double)lcValueA == (double)lcValueB;
 	}
 	
 	public static bool operator !=(LCDouble lcValueA, LCDouble lcValueB)
 	{
-		return !((int)lcValueA == (int)lcValueB);
+		return !((double)lcValueA == (double)lcValueB);
 	}
 }
 }

@@ -117,46 +117,42 @@ public struct LCFloat
 	public static LCFloat operator +(LCFloat lcValueA, LCFloat lcValueB)
 	{
 		
-		// Operands are truncated to int first: 1.5f + 1.5f gives 2f.
-		return new LCFloat((int)lcValueA + (int)lcValueB);
+		return new LCFloat((float)lcValueA + (float)lcValueB);
 	}
 	
 	public static LCFloat operator -(LCFloat lcValueA, LCFloat lcValueB)
 	{
-		return new LCFloat((int)lcValueA - (int)lcValueB);
+		return new LCFloat((float)lcValueA - (float)lcValueB);
 	}
 	
 	public static LCFloat operator *(LCFloat lcValueA, LCFloat lcValueB)
 	{
-		return new LCFloat((int)lcValueA * (int)lcValueB);
+		return new LCFloat((float)lcValueA * (float)lcValueB);
 	}
 	
 	public static LCFloat operator /(LCFloat lcValueA, LCFloat lcValueB)
 	{
-		// Integer division: a divisor between -1 and 1 truncates to 0 and throws
-		// DivideByZeroException.
-		return new LCFloat((int)lcValueA / (int)lcValueB);
+		return new LCFloat((float)lcValueA / (float)lcValueB);
 	}
 	
 	public static LCFloat operator ++(LCFloat lcValueA)
 	{
-		return new LCFloat((int)lcValueA + 1);
+		return new LCFloat((float)lcValueA + 1);
 	}
 	
 	public static LCFloat operator --(LCFloat lcValueA)
 	{
-		return new LCFloat((int)lcValueA - 1);
+		return new LCFloat((float)lcValueA - 1);
 	}
 	
 	public static bool operator ==(LCFloat lcValueA, LCFloat lcValueB)
 	{
-		// Compares truncated ints, so 3.1f == 3.9f is true.
-		return (int)lcValueA == (int)lcValueB;
+		return (float)lcValueA == (float)lcValueB;
 	}
 	
 	public static bool operator !=(LCFloat lcValueA, LCFloat lcValueB)
 	{
-		return !((int)lcValueA == (int)lcValueB);
+		return !((float)lcValueA == (float)lcValueB);
 	}
 }
 }
