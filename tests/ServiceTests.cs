@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using GooglePlayGames;
 using LC;
 using UnityEngine;
@@ -74,6 +75,10 @@ public class ServiceTests
         LCGooglePlayGames.Init(ok => initialised = ok);
         Assert.True(LCGooglePlayGames.isInit && LCGooglePlayGames.isLoggedIn());
         Assert.Equal("true", PlayerPrefs.GetString("IsGoogleSignedIn"));
+        // Each report's outcome reaches its callback when the report ends.
+        List<bool> outcomes = new List<bool>();
+        LCGooglePlayGames.lcGooglePlayReportScoreSuccessCallback = LCGooglePlayGames.lcGooglePlayReportAchievementSuccessCallback
+            = LCGooglePlayGames.lcGooglePlayIncrementAchievementSuccessCallback = outcomes.Add;
         Assert.True(LCGooglePlayGames.ReportScore(700, "board") && LCGooglePlayGames.ReportProgressAchievement("a1", 50f));
         Assert.True(LCGooglePlayGames.IncrementAchievement("a2", 3));
         LCGooglePlayGames.ShowLeaderboardUI("board");
@@ -81,6 +86,9 @@ public class ServiceTests
 
         LCGooglePlayGames.SignOut();
         Assert.False(LCGooglePlayGames.isLoggedIn() || LCGooglePlayGames.ReportScore(1, "board"));
+        Assert.Equal(new[] { true, true, true, false }, outcomes);
+        LCGooglePlayGames.lcGooglePlayReportScoreSuccessCallback = LCGooglePlayGames.lcGooglePlayReportAchievementSuccessCallback
+            = LCGooglePlayGames.lcGooglePlayIncrementAchievementSuccessCallback = null;
         Assert.Equal("false", PlayerPrefs.GetString("IsGoogleSignedIn"));
 
         PlayerPrefs.SetString("IsGoogleSignedInUserCanceled", "true");

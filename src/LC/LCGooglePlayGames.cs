@@ -185,6 +185,9 @@ public class LCGooglePlayGames
 					UnityEngine.Debug.Log(string.Format("Google Play Games : ReportProgress Failed - ID : {0}, Percent : {1} %", id, percent));
 				}
 				isSuccess = success;
+				if (lcGooglePlayReportAchievementSuccessCallback != null) {
+					lcGooglePlayReportAchievementSuccessCallback(success);
+				}
 			});
 			return isSuccess;
 		}
@@ -200,6 +203,9 @@ public class LCGooglePlayGames
 					UnityEngine.Debug.Log(string.Format("Google Play Games : IncrementAchievement Failed - ID : {0}, Steps : {1} %", id, steps));
 				}
 				isSuccess = success;
+				if (lcGooglePlayIncrementAchievementSuccessCallback != null) {
+					lcGooglePlayIncrementAchievementSuccessCallback(success);
+				}
 			});
 			return isSuccess;
 		}
@@ -221,6 +227,9 @@ public class LCGooglePlayGames
 					UnityEngine.Debug.Log(string.Format("Google Play Games : ReportScore Failed - ID : {0}, Score : {1} %", id, score));
 				}
 				isSuccess = success;
+				if (lcGooglePlayReportScoreSuccessCallback != null) {
+					lcGooglePlayReportScoreSuccessCallback(success);
+				}
 			});
 			return isSuccess;
 		}
