@@ -95,6 +95,9 @@ public class ServiceTests
         Assert.False(LCGooglePlayGames.SignIn() || LCGooglePlayGames.isLoggedIn());
         bool? signedIn = null;
         Assert.True(LCGooglePlayGames.SignIn(ok => signedIn = ok, true) && signedIn == true);
+        // A sign-in that succeeds lets the automatic one run again.
+        LCGooglePlayGames.SignOut();
+        Assert.True(LCGooglePlayGames.SignIn());
         // Init(callback) must call back the callback it was given.
         Assert.True(initialised);
     }

@@ -129,6 +129,7 @@ public class LCGooglePlayGames
 					UnityEngine.Debug.Log ("GooglePlay/GameCenter Authenticate Succeed");
 					// to user signed in
 					PlayerPrefs.SetString("IsGoogleSignedIn", "true");
+					PlayerPrefs.SetString("IsGoogleSignedInUserCanceled", "false");
 					PlayerPrefs.Save();
 				}
 				else {
