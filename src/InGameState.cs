@@ -177,7 +177,7 @@ public class InGameState : MonoBehaviour {
                 ContinueBTN.GetComponent<UIPanel>().alpha = 1;
                 ContinueLabel.text = UserManager.Shared.ContinuedValue[UserManager.Shared.ContinuedCount - UserManager.Shared.isContinued].ToString();
             }
-            this.scrollManager.GetComponent<scrollManager>().scrollSpeed = 0;
+            this.scrollManager.scrollSpeed = 0;
             Continue.SetActive(true);
         }
 

@@ -98,7 +98,7 @@ public class MenuButton : MonoBehaviour {
 				
 				SoundManager.Shared.PlaySFXSound (SoundManager.eSFX.E_SFX_CLOSETAP);
 			} 
-			else if (this.name == "Start" &&(int) gameState.GetComponent<InGameState> ().eGameState == (int)InGameState.GameState.E_GAME_MENU && UserManager.Shared.isOption == false) 
+			else if (this.name == "Start" && gameState.GetComponent<InGameState> ().eGameState == InGameState.GameState.E_GAME_MENU && UserManager.Shared.isOption == false) 
 			{					
 				SoundManager.Shared.PlaySFXSound (SoundManager.eSFX.E_SFX_START);
 			} else if (this.name == "ReStart") {
@@ -112,7 +112,7 @@ public class MenuButton : MonoBehaviour {
 			
 			if (this.name == "Start") 
 			{	
-				if ((int)gameState.GetComponent<InGameState> ().eGameState == (int)InGameState.GameState.E_GAME_MENU && MenuBar.Instance.isOption == false) {					
+				if (gameState.GetComponent<InGameState> ().eGameState == InGameState.GameState.E_GAME_MENU && MenuBar.Instance.isOption == false) {					
 					// Leaving E_GAME_MENU, plus the collider disabled below, keeps a second tap
 					// from starting play again.
 					gameState.GetComponent<InGameState>().eGameState = InGameState.GameState.E_GAME_INTRO;
@@ -236,7 +236,7 @@ public class MenuButton : MonoBehaviour {
 				string TestEvent = "FanPage";
 				var parameters = new Dictionary<string, object>();
 				parameters["Score"] = Lastt;
-				parameters["PlayTime"] = (int) GameDataManager.Shared.GetDeadCount();
+				parameters["PlayTime"] = GameDataManager.Shared.GetDeadCount();
 				UnityEngine.Analytics.Analytics.CustomEvent(TestEvent, parameters);
 				
 				
@@ -261,7 +261,7 @@ public class MenuButton : MonoBehaviour {
 				string TestEvent = "MoreGames";
 				var parameters = new Dictionary<string, object>();
 				parameters["Score"] = Lastt;
-				parameters["PlayTime"] = (int) GameDataManager.Shared.GetDeadCount();
+				parameters["PlayTime"] = GameDataManager.Shared.GetDeadCount();
 				UnityEngine.Analytics.Analytics.CustomEvent(TestEvent, parameters);
 				
 			}else if (this.name == "MusicButton")
@@ -327,7 +327,7 @@ public class MenuButton : MonoBehaviour {
 					
 					string TestEvent = "Continue";
 					var parameters = new Dictionary<string, object>();
-					parameters["Score"] = (int) UserManager.Shared.GameScore;
+					parameters["Score"] = UserManager.Shared.GameScore;
 					UnityEngine.Analytics.Analytics.CustomEvent(TestEvent, parameters);
 					
 					

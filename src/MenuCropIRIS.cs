@@ -41,7 +41,7 @@ public class MenuCropIRIS : MonoBehaviour {
 		
 		if(Application.loadedLevelName == "TestScene")
 		{
-			if((int) gameState.GetComponent<InGameState>().eGameState == (int) InGameState.GameState.E_GAME_FISH || 
+			if(gameState.GetComponent<InGameState>().eGameState == InGameState.GameState.E_GAME_FISH || 
 			   gameState.GetComponent<InGameState>().eGameState == InGameState.GameState.E_GAME_INTRO)				   
 			{
 				
@@ -70,7 +70,7 @@ public class MenuCropIRIS : MonoBehaviour {
 		}
 		
 		
-		if(gameState != null && ((int) gameState.GetComponent<InGameState>().eGameState == (int) InGameState.GameState.E_GAME_FISH || 
+		if(gameState != null && (gameState.GetComponent<InGameState>().eGameState == InGameState.GameState.E_GAME_FISH || 
 		   gameState.GetComponent<InGameState>().eGameState == InGameState.GameState.E_GAME_INTRO))	
 		{
 			Speed = 0.1f;

@@ -217,10 +217,8 @@ public class LCGooglePlayGames
 		
 		public static bool ReportScore(long score, string id) {
 			bool isSuccess = false;
-
-			long lScore = (long)score;
 			
-			UnityEngine.Social.ReportScore(lScore, id, (bool success) => {
+			UnityEngine.Social.ReportScore(score, id, (bool success) => {
 				if (success) {
 					UnityEngine.Debug.Log(string.Format("Google Play Games : ReportScore Success - ID : {0}, Score : {1} %", id, score));
 				}
