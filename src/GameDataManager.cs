@@ -332,18 +332,15 @@ public class GameDataManager : MonoBehaviour {
     //<Summary>
     public List<int> GetRandomPatternSeqByStage(StageData stageData)
     {
-        int Num;
         // IndexOf matches StageData by value. Each loaded stage has its own patternSeq dictionary,
         // so a match is that exact stage. An unknown stage gives -1.
-        int Num2 = stageList.IndexOf(stageData);
+        int stageIndex = stageList.IndexOf(stageData);
 
         if (LastStage)
-            Num = UnityEngine.Random.Range(32, stageList.Count);
-        else
-            Num = Num2;
+            stageIndex = UnityEngine.Random.Range(32, stageList.Count);
 
-        Debug.Log(Num);
-        return stageList[Num].GetRandomPattern();
+        Debug.Log(stageIndex);
+        return stageList[stageIndex].GetRandomPattern();
     }
 
     void Swap(ref int a, ref int b)

@@ -40,8 +40,7 @@ public class InGameItemBlock : MonoBehaviour {
         {
             // The index wraps with modulo, so any non-negative value picks a fever object, for
             // example 5 with 3 objects gives 2.
-            var ii = index % feverObjs.Length;
-            feverObjs[ii].SetActive(true);
+            feverObjs[index % feverObjs.Length].SetActive(true);
         }
     }
 

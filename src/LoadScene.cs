@@ -18,8 +18,6 @@ public class LoadScene : MonoBehaviour {
 			IsLoadGame = true;
 			async = Application.LoadLevelAsync(strSceneName);
 			while (!async.isDone) {
-				float p = async.progress * 100f;
-				int pRounded = Mathf.RoundToInt(p);
 				// Stays in the 0 to 1 range, not percent.
 				ScriptPercent = async.progress;
 				yield return true;

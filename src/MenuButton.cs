@@ -147,8 +147,6 @@ public class MenuButton : MonoBehaviour {
 					GameDataManager.Shared.SetCoin (UserManager.Shared.GetCoin());
 					
 					
-					int LastScore = UserManager.Shared.GameScore + UserManager.Shared.BonusScore;
-					
 					GameObject.Find("MenuAutoFade").GetComponent<MenuAutoFade>().m_Fading = false;
 					
 					GameObject.Find("MenuAutoFade").GetComponent<MenuAutoFade>().LoadLevel ("ResultScene",0.2f,0.2f,Color.black);
@@ -232,12 +230,11 @@ public class MenuButton : MonoBehaviour {
 			{
 				Application.OpenURL ("https://www.facebook.com/examplegamestudio");
 				
-				int Lastt = UserManager.Shared.GameScore + UserManager.Shared.BonusScore;
-				string TestEvent = "FanPage";
+				int totalScore = UserManager.Shared.GameScore + UserManager.Shared.BonusScore;
 				var parameters = new Dictionary<string, object>();
-				parameters["Score"] = Lastt;
+				parameters["Score"] = totalScore;
 				parameters["PlayTime"] = GameDataManager.Shared.GetDeadCount();
-				UnityEngine.Analytics.Analytics.CustomEvent(TestEvent, parameters);
+				UnityEngine.Analytics.Analytics.CustomEvent("FanPage", parameters);
 				
 				
 			}else if (this.name == "FacebookSButton") 
@@ -257,12 +254,11 @@ public class MenuButton : MonoBehaviour {
 				PHManager.Shared.SendContentMoreGames();
 				
 				
-				int Lastt = UserManager.Shared.GameScore + UserManager.Shared.BonusScore;
-				string TestEvent = "MoreGames";
+				int totalScore = UserManager.Shared.GameScore + UserManager.Shared.BonusScore;
 				var parameters = new Dictionary<string, object>();
-				parameters["Score"] = Lastt;
+				parameters["Score"] = totalScore;
 				parameters["PlayTime"] = GameDataManager.Shared.GetDeadCount();
-				UnityEngine.Analytics.Analytics.CustomEvent(TestEvent, parameters);
+				UnityEngine.Analytics.Analytics.CustomEvent("MoreGames", parameters);
 				
 			}else if (this.name == "MusicButton")
 			{
@@ -325,10 +321,9 @@ public class MenuButton : MonoBehaviour {
 					SoundManager.Shared.SetVolSFXSound(GameDataManager.Shared.isEnableSFX());
 					
 					
-					string TestEvent = "Continue";
 					var parameters = new Dictionary<string, object>();
 					parameters["Score"] = UserManager.Shared.GameScore;
-					UnityEngine.Analytics.Analytics.CustomEvent(TestEvent, parameters);
+					UnityEngine.Analytics.Analytics.CustomEvent("Continue", parameters);
 					
 					
 				}

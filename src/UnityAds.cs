@@ -187,8 +187,7 @@ public class UnityAds : MonoBehaviour
 
 		// The analytics event carries the combined score, e.g. 120 game plus 30 bonus sends 150.
 		int totalScore = UserManager.Shared.GameScore + UserManager.Shared.BonusScore;
-		string str = "WatchAD";
-		Analytics.CustomEvent(str, new Dictionary<string, object>
+		Analytics.CustomEvent("WatchAD", new Dictionary<string, object>
 			{
 				{ "Score", totalScore }
 			}
