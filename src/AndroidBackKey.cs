@@ -56,9 +56,9 @@ public class AndroidBackKey : MonoBehaviour {
             {
                 MenuBar.Instance.isOption = false;
                 UserManager.Shared.isOption = false;
-                GameObject.Find("Buttons").GetComponent<MenuTapped>().toMove = 0.0f - 310.7f;
-                GameObject.Find("Logo").GetComponent<MenuTapped>().toMove = 0.0f - 3.9f;
-                GameObject.Find("Start").GetComponent<MenuTapped>().toMove = 0.0f - 65.8f;
+                GameObject.Find("Buttons").GetComponent<MenuTapped>().toMove = -310.7f;
+                GameObject.Find("Logo").GetComponent<MenuTapped>().toMove = -3.9f;
+                GameObject.Find("Start").GetComponent<MenuTapped>().toMove = -65.8f;
                 // Rebind resets the animator so that InBoxClose starts from the default pose.
                 Option.GetComponent<Animator>().Rebind();
                 Option.GetComponent<Animator>().Play("InBoxClose");
