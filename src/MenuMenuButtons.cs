@@ -39,7 +39,7 @@ public class MenuMenuButtons : MonoBehaviour
 			if(currentTime > 0.1f && Buttonindex < (int)eButtons.E_LENGTH)
 			{
 				// The E_GOOGLEPLAY button gets its plain background back each time it is revealed.
-				if(Buttonindex == 1)
+				if(Buttonindex == (int)eButtons.E_GOOGLEPLAY)
 				{
 					Buttons[Buttonindex].GetComponent<UIButton>().hoverSprite="UI_BTN_BG";
 					Buttons[Buttonindex].GetComponent<UIButton>().normalSprite="UI_BTN_BG";
