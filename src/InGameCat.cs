@@ -65,7 +65,7 @@ public class InGameCat : MonoBehaviour {
             isCon = false;
         }
 
-        Wooble();
+        ChooseStateAfterHit();
 
         // The intro animation ends once the cat rises past its run height after the surprise step;
         // then the Animator that moved it is turned off so lane snapping can take over.
@@ -172,7 +172,7 @@ public class InGameCat : MonoBehaviour {
     /// Runs every frame. About 0.7 s after a hit it chooses the next state, so the surprise
     /// animation can play first.
     /// </summary>
-    void Wooble()
+    void ChooseStateAfterHit()
     {
         if(CollState)
         {

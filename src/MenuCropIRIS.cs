@@ -15,7 +15,7 @@ public class MenuCropIRIS : MonoBehaviour {
 	
 	GameObject gameState;
 	
-	bool isTest;
+	bool isLoadStarted;
 	int k;
 
 	// Use this for initialization
@@ -50,16 +50,16 @@ public class MenuCropIRIS : MonoBehaviour {
 		}
 		if(gameEnd == true)
 		{
-			if(isTest == false)
+			if(isLoadStarted == false)
 			{
-				// LoadScene is loaded once the clip drops below 1, and isTest stops it being
+				// LoadScene is loaded once the clip drops below 1, and isLoadStarted stops it being
 				// loaded again.
 				if(Size < 1)
 				{
 					
 					
 					System.GC.Collect();
-					isTest = true;
+					isLoadStarted = true;
 					Application.LoadLevelAsync("LoadScene");
 					
 				}
