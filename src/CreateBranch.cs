@@ -31,10 +31,10 @@ public class CreateBranch : MonoBehaviour {
             objcolider.tag = "blocks";
             objcolider.layer = 3;
 
-            // The int overload excludes the upper bound, so a is 0, 1 or 2.
-            int a = UnityEngine.Random.Range(0, 3);
+            // The int overload excludes the upper bound, so spriteIndex is 0, 1 or 2.
+            int spriteIndex = UnityEngine.Random.Range(0, 3);
             SpriteRenderer rendererSprite = objcolider.AddComponent<SpriteRenderer>();
-            switch (a)
+            switch (spriteIndex)
             {
                 case 0:
                     rendererSprite.sprite = Block1Sprite;
@@ -49,7 +49,7 @@ public class CreateBranch : MonoBehaviour {
                     break;
             }
             BoxCollider2D boxCollider = objcolider.AddComponent<BoxCollider2D>();
-            boxCollider.size = a == 0 ? Block1ColSize : a == 1 ? Block2ColSize : Block3ColSize;
+            boxCollider.size = spriteIndex == 0 ? Block1ColSize : spriteIndex == 1 ? Block2ColSize : Block3ColSize;
             Rigidbody2D rigid = objcolider.AddComponent<Rigidbody2D>();
             rigid.mass = 1;
             rigid.gravityScale = 1.0f;

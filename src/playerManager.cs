@@ -112,8 +112,7 @@ public class playerManager : MonoBehaviour {
             case States.Ready:
                 // Only the Ready state reacts to a trigger, by firing "StartingPoint" on
                 // playerObject's animator.
-                Animator a = playerObject.GetComponent<Animator>();
-                a.SetTrigger("StartingPoint");
+                playerObject.GetComponent<Animator>().SetTrigger("StartingPoint");
                 break;
             case States.ReadyForStart:
                 break;
